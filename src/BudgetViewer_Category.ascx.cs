@@ -1,0 +1,37 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.Core;
+using Welririx.Core.Business;
+using Welririx.Core.Data;
+using Welririx.Data;
+
+namespace Welririx.Budgeting
+{
+    public partial class BudgetViewer_Category : System.Web.UI.UserControl
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            // Page_Load is wired by hand, so InitializeComponent must run before base.OnInit for
+            // the Load event to reach it.
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        private void InitializeComponent()
+        {
+            this.Load += new EventHandler(this.Page_Load);
+        }
+    }
+}

@@ -1,0 +1,60 @@
+namespace Welririx.Budgeting {
+    
+    
+    public partial class ShowAllocationHistory {
+        
+        /// <summary>
+        /// NavigationBar1 control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.NavigationBar NavigationBar1;
+        
+        /// <summary>
+        /// gcKey control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.GridColumn gcKey;
+        
+        /// <summary>
+        /// gcBudget control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.GridColumn gcBudget;
+        
+        /// <summary>
+        /// gHistory control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.Grid gHistory;
+        
+        /// <summary>
+        /// gbHistory control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.GroupBox gbHistory;
+        
+        /// <summary>
+        /// gcDesc control.
+        /// </summary>
+        /// <remarks>
+        /// Auto-generated field.
+        /// To modify move field declaration from designer file to code-behind file.
+        /// </remarks>
+        protected global::Welririx.UI.Web.Controls.GridColumn gcDesc;
+    }
+}
