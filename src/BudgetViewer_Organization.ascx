@@ -1,0 +1,3 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="Welririx.Budgeting.BudgetViewer_Organization" %>
+<wx:Tree ID="trOrganization" runat="server" Rule="OnShowOrgDetails" />
+<wx:UserControlContainer ID="uccOrgInfo" runat="server" />
