@@ -41,7 +41,7 @@ namespace Welririx.Budgeting.Tests
                     new Browser(this).Get("/Applet.axd");
                     return;
                 }
-                catch (AggregateException) { Thread.Sleep(500); }
+                catch (Exception e) when (e is AggregateException || e is HttpRequestException) { Thread.Sleep(500); }
             }
             throw new TimeoutException("The site did not start");
         }
