@@ -94,11 +94,11 @@ namespace Welririx.UI.Web
         #endregion
 
         #region Views
-        public Result SetViewPage(string url) { return Session.Push(this, url, null, false); }
+        public Result SetViewPage(string url) { return Session.Push(this, url, null); }
 
-        public Result OpenWindow(string url, int width, int height) { return Session.Push(this, url, null, false); }
+        public Result OpenWindow(string url, int width, int height) { return Session.Push(this, url, null); }
 
-        public Result OpenModalWindow(string url, int width, int height, string title) { return Session.Push(this, url, title, true); }
+        public Result OpenModalWindow(string url, int width, int height, string title) { return Session.Push(this, url, title); }
 
         /// <summary>Starts an applet of the named type: its defaults, then the InitView that takes
         /// the arguments. <c>returnTo</c> runs on this applet when the child closes.</summary>

@@ -18,7 +18,6 @@ namespace Welririx.UI.Web
         public VisualApplet Applet;
         public string Url;
         public string Title;
-        public bool Modal;
         public bool Shown;
         public readonly List<KeyValuePair<string, string>> Loaded = new List<KeyValuePair<string, string>>();
         public readonly Dictionary<string, object> ControlState = new Dictionary<string, object>();
@@ -69,9 +68,9 @@ namespace Welririx.UI.Web
 
         private static int Depth(Type t) { return t == null ? 0 : 1 + Depth(t.BaseType); }
 
-        public Result Push(VisualApplet applet, string url, string title, bool modal)
+        public Result Push(VisualApplet applet, string url, string title)
         {
-            Views.Add(new ViewEntry { Id = m_NextId++, Applet = applet, Url = url, Title = title, Modal = modal });
+            Views.Add(new ViewEntry { Id = m_NextId++, Applet = applet, Url = url, Title = title });
             return Result.Success;
         }
 
