@@ -21,9 +21,7 @@ namespace Welririx.Budgeting.Tests
 
         public Site(int port, string employee, string rights)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "Budgeting.slnx")))
-                root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            string root = TestDatabase.Root();
             Address = "http://127.0.0.1:" + port;
             var start = new ProcessStartInfo("bash", Path.Combine(root, "start.sh")) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true };
             start.EnvironmentVariables["BUDGETING_PORT"] = port.ToString();

@@ -13,11 +13,18 @@ namespace Welririx.Budgeting.Tests
     /// </summary>
     public sealed class TestDatabase : IDisposable
     {
-        public TestDatabase()
+        /// <summary>The checkout: the folder holding Budgeting.slnx.</summary>
+        public static string Root()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "Budgeting.slnx")))
                 root = Path.GetDirectoryName(root.TrimEnd(Path.DirectorySeparatorChar));
+            return root;
+        }
+
+        public TestDatabase()
+        {
+            string root = Root();
             Database.Path = Path.Combine(Path.GetTempPath(), "budgeting-" + Guid.NewGuid().ToString("N") + ".db");
             Database.Execute(File.ReadAllText(Path.Combine(root, "stubs", "Resources", "Resources.sql")));
             Database.Execute(File.ReadAllText(Path.Combine(root, "src", "Budgeting.sql")));
