@@ -765,7 +765,7 @@ namespace Welririx.Budgeting
 					//clear the current tree
 					this.Page.AddCommand(new CmdResetNode(oT.ClientID, "Root"));
 
-					TreeNodeWeb oTWN = new TreeNodeWeb("treeRoot", oBO.OrganizationID);
+					TreeNodeWeb oTWN = new TreeNodeWeb("Root", oBO.OrganizationID);
 
 					if (result.IsSuccess && !result.IsNoDataFound)
 					{

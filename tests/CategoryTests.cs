@@ -53,6 +53,16 @@ namespace Welririx.Budgeting.Tests
         }
 
         [Fact]
+        public void OrganizationNodeOfTheCategoryTreeIsNoCategory()
+        {
+            var b = Open("FY2026").Click("OnSelectCategoryTree");
+            b.Click("OnShowCategoryDetails|" + Key(b, "OnShowCategoryDetails", "Company"));
+            Assert.Equal("Select a category first.", b.Click("OnSpecifyAllocation").Box);
+            Assert.Equal("Select a category first.", b.Click("OnSpecifyBudgetNum").Box);
+            Assert.Equal("Select a category first.", b.Click("OnViewAllocHistory").Box);
+        }
+
+        [Fact]
         public void BudgetNumbersAreCheckedLinkedPickedAndUnlinked()
         {
             var b = AddCategory(NewBudget("NUM1"), "Postage");
