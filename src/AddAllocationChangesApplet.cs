@@ -116,9 +116,9 @@ namespace Welririx.Budgeting
 			string sTitle;
 			sTitle	=	"SpecifyAllocation";
 			LoadLocalString(ref sTitle, sTitle);
-			// The modal window opens even when the lookup above failed; that earlier result is
-			// replaced here.
-			result	=	OpenModalWindow(PagePath + "/AddAllocationChanges.aspx", 450, 425, sTitle);
+			// The modal window opens only when the lookup above did not fail.
+			if (result.IsSuccess)
+				result	=	OpenModalWindow(PagePath + "/AddAllocationChanges.aspx", 450, 425, sTitle);
 
 			return result;
 		}

@@ -207,7 +207,7 @@ namespace Welririx.Budgeting
 								// definition counts as a duplicate, not only one linked to this
 								// category.
 								budgetColl.BudgetDefinition	=	m_DefnKey;
-								result	=	budgetColl.Load();
+								result	+=	budgetColl.Load();
 								if (result.IsSuccess	&&	!result.IsNoDataFound)
 								{
 									isValid	=	false;
@@ -218,7 +218,7 @@ namespace Welririx.Budgeting
 							}
 						}
 					}
-					if (isValid)
+					if (isValid	&&	result.IsSuccess)
 					{
 						ICategoryBudgetLink link	=	(ICategoryBudgetLink)NewComponent("Welririx.Budgeting.CategoryBudgetLink");
 						IAllocation alloc	=	(IAllocation)NewComponent("Welririx.Budgeting.Allocation");

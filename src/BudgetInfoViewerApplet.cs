@@ -1082,7 +1082,7 @@ namespace Welririx.Budgeting
 			EditBox oEb4 = (EditBox)FindControl("ebChildAlloc");
 			if (oEb4 != null)
 			{
-				result = oAlloc.GetChildAllocations(ref dChildAlloc);
+				result += oAlloc.GetChildAllocations(ref dChildAlloc);
 				oEb4.Text = dChildAlloc.ToString();
 			}
 

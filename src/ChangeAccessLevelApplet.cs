@@ -75,10 +75,13 @@ namespace Welririx.Budgeting
                 result = budgetOrg.LoadByKey();
                 // The budget key comes from the organization's own budget, so the grid shows only
                 // that budget's authorizations.
-                m_BgtKey = budgetOrg.BudgetDefinition.BudgetDefinitionKey;
+                if (result.IsSuccess && !result.IsNoDataFound)
+                    m_BgtKey = budgetOrg.BudgetDefinition.BudgetDefinitionKey;
             }
 
-            result = this.OpenWindow(PagePath + "/ChangeAccessLevelGrid.aspx", 500, 336);
+            // No window opens for an organization that could not be loaded.
+            if (result.IsSuccess && !result.IsNoDataFound)
+                result = this.OpenWindow(PagePath + "/ChangeAccessLevelGrid.aspx", 500, 336);
             return result;
         }
 

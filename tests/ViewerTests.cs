@@ -110,6 +110,10 @@ namespace Welririx.Budgeting.Tests
             Assert.Contains("gAccess$r0$gcBudget\" value=\"E200\"", b.Html);
             Assert.Contains("gAccess$r0$gcDesc\" value=\"C\"", b.Click("__save", "gAccess$r0$gcDesc=C").Html);
             Assert.DoesNotContain("gAccess$r0$", b.Click("__save", "gAccess$del=0").Html);
+            string east = Key(b.Click("__close"), "OnShowOrgDetails", "East");
+            var stale = Open("ACC1");
+            b.Click("OnDelSubOrgNode|" + east).Click("__msgbox|Yes");
+            Assert.DoesNotContain("gAccess", stale.Click("OnChangeAccessOrgNode|" + east).Html);
         }
 
         [Fact]
