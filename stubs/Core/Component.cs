@@ -133,11 +133,7 @@ namespace Welririx.Core.Business
         public virtual void Clear()
         {
             foreach (PropertyInfo p in Map.Columns)
-            {
-                Type t = p.PropertyType;
-                object value = t == typeof(string) ? "" : ComponentMap.IsReference(t) || Nullable.GetUnderlyingType(t) != null ? null : Activator.CreateInstance(t);
-                p.SetValue(this, value, null);
-            }
+                p.SetValue(this, Converter.ChangeType(null, p.PropertyType), null);
             Key = 1;
         }
 
