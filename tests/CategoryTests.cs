@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Welririx.Budgeting.Tests
 {
-    /// <summary>J10-J16.</summary>
+    /// <summary>The category tab of the info viewer, with its allocation, budget number, history and expenditure windows.</summary>
     [Collection("site")]
     public class CategoryTests : ViewerTestBase
     {

@@ -6,7 +6,7 @@ namespace Welririx.Budgeting.Tests
     [CollectionDefinition("site")]
     public class SiteCollection : ICollectionFixture<FullSite> { }
 
-    /// <summary>J1-J3 from the home page, over HTTP.</summary>
+    /// <summary>Searching, deleting and creating budgets from the home page, over HTTP.</summary>
     [Collection("site")]
     public class LookupTests
     {

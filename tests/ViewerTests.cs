@@ -45,7 +45,7 @@ namespace Welririx.Budgeting.Tests
         }
     }
 
-    /// <summary>J4-J9, J17, J18.</summary>
+    /// <summary>The info viewer: header, organization tab, access, duplicating and comments.</summary>
     [Collection("site")]
     public class ViewerTests : ViewerTestBase
     {
@@ -136,7 +136,7 @@ namespace Welririx.Budgeting.Tests
         }
     }
 
-    /// <summary>J6's access rule: employee E200 without the Budgeting right, authorized for Sales only.</summary>
+    /// <summary>The organization tab's access rule: employee E200 without the Budgeting right, authorized for Sales only.</summary>
     public class AccessRuleTests : ViewerTestBase, IClassFixture<AccessRuleTests.Limited>
     {
         public class Limited : Site { public Limited() : base(18084, "E200", "") { } }
