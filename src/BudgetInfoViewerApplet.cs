@@ -39,7 +39,7 @@ namespace Welririx.Budgeting
 		#region Overrides
 		protected override string PageUrl
 		{
-			get { return ((VisualApplet)this).PagePath + "/BudgetInfoViewer.aspx"; }
+			get { return PagePath + "/BudgetInfoViewer.aspx"; }
 		}
 		#endregion
 
@@ -208,7 +208,7 @@ namespace Welririx.Budgeting
 			if (oB != null)
 			{
 				oB.BudgetDefinitionKey = (int)key;
-				result = ((IComponent)oB).LoadByKey();
+				result = oB.LoadByKey();
 				if (result.IsSuccess == true)
 				{
 					// goto first page
@@ -397,7 +397,7 @@ namespace Welririx.Budgeting
 					oT.RootNode.ID = m_RootOrgKey.ToString();
 					oT.RootNode.DisplayText = sRoot;
 					oT.RootNode.IsSortedByText = true;
-					if (((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting))
+					if (CurrentUser.HasAccess(ProductAccess.Budgeting))
 					{
 						MenuCommand oMC = new MenuCommand(AddOrgMenuItem, "OnAddSubOrgNode");
 						oMC.ServerRuleParameter = m_RootOrgKey.ToString();
@@ -429,12 +429,12 @@ namespace Welririx.Budgeting
 				IBudgetOrganization oBO = ((IBudgetOrganization)oBOC[i]);
 				if (oBO.ParentOrganization.OrganizationHeirarchyKey == ParentKey)
 				{
-					TreeNodeWeb oTWN = new TreeNodeWeb(((IBudgetOrganization)oBO).OrganizationHeirarchyKey.ToString(), oBO.OrganizationID);
+					TreeNodeWeb oTWN = new TreeNodeWeb(oBO.OrganizationHeirarchyKey.ToString(), oBO.OrganizationID);
 					oTWN.IconUrl = "none";
 					oTWN.IsInitiallyExpanded = false;
 					oTWN.MightHaveChildren = false;
 					oTWN.IsSortedByText = true;
-					if (((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting))
+					if (CurrentUser.HasAccess(ProductAccess.Budgeting))
 					{
 						MenuCommand oMC = new MenuCommand(AddOrgMenuItem, "OnAddSubOrgNode");
 						oMC.ServerRuleParameter = oBO.OrganizationHeirarchyKey.ToString();
@@ -446,7 +446,7 @@ namespace Welririx.Budgeting
 						oMC3.ServerRuleParameter = oBO.OrganizationHeirarchyKey.ToString();
 						oTWN.ContextMenu.Add(oMC3);
 					}
-					if (((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting_ChangeAccess))
+					if (CurrentUser.HasAccess(ProductAccess.Budgeting_ChangeAccess))
 					{
 						MenuCommand oMC = new MenuCommand(AccessMenuItem, "OnChangeAccessOrgNode");
 						oMC.ServerRuleParameter = oBO.OrganizationHeirarchyKey.ToString();
@@ -777,7 +777,7 @@ namespace Welririx.Budgeting
 						this.Page.AddCommand(new CmdTreeResetStateChangeList(oT.ClientID));
 						oT.ShowRootNode = false;
 
-						if (bCanAdd && ((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting))
+						if (bCanAdd && CurrentUser.HasAccess(ProductAccess.Budgeting))
 						{
 							MenuCommand oMC = new MenuCommand(AddCatMenuItem, "OnAddSubCatNode");
 							oMC.ServerRuleParameter = 1.ToString();
@@ -810,12 +810,12 @@ namespace Welririx.Budgeting
 				ICategory oCat = ((ICategory)oCats[i]);
 				if (oCat.OwningCategory.CategoryKey == ParentKey)
 				{
-					TreeNodeWeb oTWN = new TreeNodeWeb(((ICategory)oCat).CategoryKey.ToString(), oCat.CategoryID);
+					TreeNodeWeb oTWN = new TreeNodeWeb(oCat.CategoryKey.ToString(), oCat.CategoryID);
 					oTWN.IconUrl = "none";
 					oTWN.IsInitiallyExpanded = false;
 					oTWN.MightHaveChildren = false;
 					oTWN.IsSortedByText = true;
-					if (bCanAdd && ((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting))
+					if (bCanAdd && CurrentUser.HasAccess(ProductAccess.Budgeting))
 					{
 						MenuCommand oMC = new MenuCommand(AddCatMenuItem, "OnAddSubCatNode");
 						oMC.ServerRuleParameter = oCat.CategoryKey.ToString();
@@ -1266,7 +1266,7 @@ namespace Welririx.Budgeting
 		{
 			Result result = Result.Success;
 			bool bOK = false;
-			if (((IAccessUser)CurrentUser).HasAccess(ProductAccess.Budgeting))
+			if (CurrentUser.HasAccess(ProductAccess.Budgeting))
 			{
 				bOK = true;
 			}

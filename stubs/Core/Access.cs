@@ -9,11 +9,6 @@ using System.Reflection;
 
 namespace Welririx.Core.AccessControl
 {
-    public interface IAccessUser
-    {
-        bool HasAccess(int right);
-    }
-
     /// <summary>Numbers of the product rights.</summary>
     public static class ProductAccess
     {
@@ -34,7 +29,7 @@ namespace Welririx.Core.Security
 {
     using Welririx.Core.AccessControl;
 
-    public class User : IAccessUser
+    public class User
     {
         private readonly int[] m_Rights;
 
