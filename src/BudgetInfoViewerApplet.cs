@@ -237,16 +237,14 @@ namespace Welririx.Budgeting
 			UserControlContainer oUcc = ((UserControlContainer)FindControl("uccOrgInfo"));
 			if (oUcc != null)
 			{
-				string sBO = oUcc.ClientID;
-				this.SaveStateValue("uccOrgInfoID", sBO);				
+				this.SaveStateValue("uccOrgInfoID", oUcc.ClientID);				
 			}
 
 			// save the current Category component before it is swapped out
 			UserControlContainer oUcc2 = ((UserControlContainer)FindControl("uccCategoryInfo"));
 			if (oUcc2 != null)
 			{
-				string sCC = oUcc2.ClientID;
-				this.SaveStateValue("uccCatInfoID", sCC);				
+				this.SaveStateValue("uccCatInfoID", oUcc2.ClientID);				
 			}
 			
 			result = base.InitialLoad(id);
@@ -627,9 +625,9 @@ namespace Welririx.Budgeting
 			Result result = Result.Success;
 			if (UserHasViewAccess())
 			{
-				IBudgetOrganization oB = (IBudgetOrganization)NewComponent("Welririx.Budgeting.BudgetOrganization");
+				IBudgetOrganization oBO = (IBudgetOrganization)NewComponent("Welririx.Budgeting.BudgetOrganization");
 				Grid oG = (Grid)FindControl(GetDecoratedName("gOrgInfo"));
-				if (oB != null && oG != null)
+				if (oBO != null && oG != null)
 				{
 					DataTable dt = new DataTable();
 					// add column definitions
@@ -654,15 +652,15 @@ namespace Welririx.Budgeting
 							iKey = Converter.CastToInt(sKey);
 					}
 					//load the information for that node
-					oB.OrganizationHeirarchyKey = iKey;
-					result = oB.LoadByKey();
+					oBO.OrganizationHeirarchyKey = iKey;
+					result = oBO.LoadByKey();
 					if (result.IsSuccess)
 					{
-						oG.Title = oB.OrganizationID + " " + oG.Title;
+						oG.Title = oBO.OrganizationID + " " + oG.Title;
 
 						// load the categories,allocations,and expenditures for that node and them into the grid
 						IAllocation oAT = (IAllocation)NewComponent("Welririx.Budgeting.Allocation");
-						foreach (ICategory C in oB.BudgetDefinition.Categories)
+						foreach (ICategory C in oBO.BudgetDefinition.Categories)
 						{
 							oAT.Clear();
 							oAT.BudgetCategory.CategoryKey = C.CategoryKey;
@@ -976,8 +974,8 @@ namespace Welririx.Budgeting
 					TreeSelectionState oVal = GetControlValueContaining("trCategory") as TreeSelectionState;
 					if (oVal != null)
 					{
-						IAllocation oB = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
-						if (oB != null)
+						IAllocation oAlloc = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
+						if (oAlloc != null)
 						{
 							string sKey = oVal.ActionNodeId;
 							if (sKey == "Root" || sKey == "")
@@ -985,15 +983,15 @@ namespace Welririx.Budgeting
 							else
 							{
 								//load the information for that node
-								oB.BudgetCategory.CategoryKey = Converter.CastToInt(sKey);
-								oB.OrganizationHeirarchy.OrganizationHeirarchyKey = m_SelectedOrgNode;
-								result += oB.LoadByID();
-								iKey = oB.AllocationKey;
+								oAlloc.BudgetCategory.CategoryKey = Converter.CastToInt(sKey);
+								oAlloc.OrganizationHeirarchy.OrganizationHeirarchyKey = m_SelectedOrgNode;
+								result += oAlloc.LoadByID();
+								iKey = oAlloc.AllocationKey;
 							}
 							if (iKey > 1)
 							{
 								// preload some of the information
-								result += GetAllocationAmounts(oB);
+								result += GetAllocationAmounts(oAlloc);
 							}
 						}
 					}
@@ -1156,9 +1154,7 @@ namespace Welririx.Budgeting
 					if (oB != null)
 					{
 						int iCat = Converter.CastToInt(sKey);
-						int iBD = oB.BudgetDefinitionKey;
-						int iOrg = m_SelectedOrgNode;
-						result = result + CallChildApplet("Welririx.Budgeting.AddBudgetNumberChangesApplet", new EventDelegate(ReturnFromAddAlloc), new object[]{iCat, iBD, iOrg});
+						result = result + CallChildApplet("Welririx.Budgeting.AddBudgetNumberChangesApplet", new EventDelegate(ReturnFromAddAlloc), new object[]{iCat, oB.BudgetDefinitionKey, m_SelectedOrgNode});
 					}
 				}
 			}
@@ -1184,16 +1180,16 @@ namespace Welririx.Budgeting
 					IBudget oBudg = (IBudget)CompList.GetByID(m_BDGT);
 					if (oBudg != null)
 					{
-						IAllocation oB = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
-						if (oB != null)
+						IAllocation oAlloc = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
+						if (oAlloc != null)
 						{
 							//load the information for that node
-							oB.BudgetCategory.CategoryKey = Converter.CastToInt(sKey);
-							oB.OrganizationHeirarchy.OrganizationHeirarchyKey = m_SelectedOrgNode;
-							result = oB.LoadByID();
+							oAlloc.BudgetCategory.CategoryKey = Converter.CastToInt(sKey);
+							oAlloc.OrganizationHeirarchy.OrganizationHeirarchyKey = m_SelectedOrgNode;
+							result = oAlloc.LoadByID();
 							if (result.IsSuccess)
 							{
-								result += CallChildApplet("Welririx.Budgeting.ShowAllocationHistoryApplet", null, new object[]{oB.AllocationKey});
+								result += CallChildApplet("Welririx.Budgeting.ShowAllocationHistoryApplet", null, new object[]{oAlloc.AllocationKey});
 							}
 						}
 					}
@@ -1218,13 +1214,13 @@ namespace Welririx.Budgeting
 					iKey = Converter.CastToInt(sKey);
 			}
 			// load the allocation
-			IAllocation oB = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
-			oB.BudgetCategory.CategoryKey = Converter.CastToInt(CatKey);
-			oB.OrganizationHeirarchy.OrganizationHeirarchyKey = iKey;
-			result += oB.LoadByID();
+			IAllocation oAlloc = ((IAllocation)NewComponent("Welririx.Budgeting.Allocation"));
+			oAlloc.BudgetCategory.CategoryKey = Converter.CastToInt(CatKey);
+			oAlloc.OrganizationHeirarchy.OrganizationHeirarchyKey = iKey;
+			result += oAlloc.LoadByID();
 			if (result.IsSuccess && ! result.IsNoDataFound)
 			{
-					result += CallChildApplet("Welririx.Budgeting.ShowExpendituresApplet", null, new object[]{oB.AllocationKey});                    
+					result += CallChildApplet("Welririx.Budgeting.ShowExpendituresApplet", null, new object[]{oAlloc.AllocationKey});                    
 			}
 			return result;
 		}
@@ -1233,8 +1229,7 @@ namespace Welririx.Budgeting
 		{
 			Result result = Result.Success;
 			// show the access window
-			int iChildAllocKey = Converter.CastToInt(NodeKey);
-			result += CallChildApplet("Welririx.Budgeting.ChangeAccessLevelApplet", new EventDelegate(ReturnFromChangeAccess), new object[]{iChildAllocKey});
+			result += CallChildApplet("Welririx.Budgeting.ChangeAccessLevelApplet", new EventDelegate(ReturnFromChangeAccess), new object[]{Converter.CastToInt(NodeKey)});
 			return result;
 		}
 
