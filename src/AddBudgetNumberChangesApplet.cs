@@ -183,11 +183,11 @@ namespace Welririx.Budgeting
 						}
 					}
 
-					IBudgetNumber budget	=	(IBudgetNumber)NewComponent("Welririx.Resources.BudgetNumber");
-					if (budget != null)
+					IBudgetNumber budgetNumber	=	(IBudgetNumber)NewComponent("Welririx.Resources.BudgetNumber");
+					if (budgetNumber != null)
 					{
-						budget.Code	=	sBudgetNumber;
-						result	+=	budget.LoadByID();
+						budgetNumber.Code	=	sBudgetNumber;
+						result	+=	budgetNumber.LoadByID();
 						// A code with no matching budget number is rejected before any duplicate
 						// check.
 						if (result.IsSuccess	&&	result.IsNoDataFound)
@@ -199,15 +199,15 @@ namespace Welririx.Budgeting
 						}
 						else
 						{
-							ICategoryBudgetLinkCollection budgetColl	=	(ICategoryBudgetLinkCollection)NewComponent("Welririx.Budgeting.CategoryBudgetLinkCollection");
-							if (budgetColl != null)
+							ICategoryBudgetLinkCollection linkColl	=	(ICategoryBudgetLinkCollection)NewComponent("Welririx.Budgeting.CategoryBudgetLinkCollection");
+							if (linkColl != null)
 							{
-								budgetColl.BudgetNumber	=	budget.BudgetNumberKey;	
+								linkColl.BudgetNumber	=	budgetNumber.BudgetNumberKey;	
 								// A number already linked anywhere under the same budget
 								// definition counts as a duplicate, not only one linked to this
 								// category.
-								budgetColl.BudgetDefinition	=	m_DefnKey;
-								result	+=	budgetColl.Load();
+								linkColl.BudgetDefinition	=	m_DefnKey;
+								result	+=	linkColl.Load();
 								if (result.IsSuccess	&&	!result.IsNoDataFound)
 								{
 									isValid	=	false;
@@ -276,11 +276,11 @@ namespace Welririx.Budgeting
 			if (selGridState != null)
 			{
 				// Only the first deleted key is processed; an empty DeletedKeys list throws here.
-				int nBudgKey	=	Converter.CastToInt(selGridState.DeletedKeys[0]);
+				int nLinkKey	=	Converter.CastToInt(selGridState.DeletedKeys[0]);
 				ICategoryBudgetLink link = (ICategoryBudgetLink)NewComponent("Welririx.Budgeting.CategoryBudgetLink");
 				if (link != null)
 				{
-					link.ExpenditureNumberKey	=	nBudgKey;
+					link.ExpenditureNumberKey	=	nLinkKey;
 					result += link.LoadByKey();
 					// A key whose link is no longer found is skipped without error, and the grid
 					// is still reloaded.

@@ -78,24 +78,24 @@ namespace Welririx.Budgeting
             Result result = Result.Success;
             m_BudgetKey = BudgetKey;
 
-            IBudget budgetNew = (IBudget)this.NewComponent("Welririx.Budgeting.Budget");
+            IBudget budgetSource = (IBudget)this.NewComponent("Welririx.Budgeting.Budget");
             IBudget budgetDuplicate = (IBudget)this.CompList.GetByID(m_BGTDEFN);
 
-            if (budgetDuplicate != null && budgetNew != null)
+            if (budgetDuplicate != null && budgetSource != null)
             {
-                budgetNew.BudgetDefinitionKey = BudgetKey;
+                budgetSource.BudgetDefinitionKey = BudgetKey;
                 // The source budget is read into a separate component so that the copy being
                 // edited never gets its key or ID.
-                result = budgetNew.LoadByKey();
+                result = budgetSource.LoadByKey();
 
                 // Description, dates and comments are copied; the ID is not, so the user must
                 // enter a new one.
                 if (!result.IsNoDataFound)
                 {
-                    budgetDuplicate.Description = budgetNew.Description;
-                    budgetDuplicate.StartDate = budgetNew.StartDate;
-                    budgetDuplicate.EndingDate = budgetNew.EndingDate;
-                    budgetDuplicate.Comments = budgetNew.Comments;
+                    budgetDuplicate.Description = budgetSource.Description;
+                    budgetDuplicate.StartDate = budgetSource.StartDate;
+                    budgetDuplicate.EndingDate = budgetSource.EndingDate;
+                    budgetDuplicate.Comments = budgetSource.Comments;
 
                     string msg = "WindowTitleDuplicate";
                     // The title lookup result is dropped when the window result replaces it.

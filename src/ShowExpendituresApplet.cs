@@ -12,8 +12,8 @@ namespace Welririx.Budgeting
     {
 		protected override Result SetDefaultValues()
 		{
-			Result mr = Result.Success;
-			mr = base.SetDefaultValues();
+			Result result = Result.Success;
+			result = base.SetDefaultValues();
 
 			IAllocation comp = (IAllocation)NewComponent( "Welririx.Budgeting.Allocation" );
 			
@@ -21,7 +21,7 @@ namespace Welririx.Budgeting
 		    if( comp != null )
 			    CompList.Add(comp, "Allocation" );
 
-			return mr;
+			return result;
         }
 
         /// <summary>
